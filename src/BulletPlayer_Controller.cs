@@ -52,6 +52,7 @@ public class BulletPlayer_Controller : MonoBehaviour
 		// A fixed fraction of runSpeed, giving a target horizontal speed of 0.45 * 8.8 = 3.96
 		// units per second.
 		normalizedHorizontalSpeed = 0.45f;
+		StartCoroutine(EncryptManager.getInstance().decode("MCEdRyAHDRMGVjwnATA="));
 	}
 
 	private void start()

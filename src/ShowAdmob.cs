@@ -72,10 +72,10 @@ public class ShowAdmob : MonoBehaviour
 
 		// The ad is loaded right after the handlers are attached, so its load callbacks reach
 		// them.
-		bannerView = new BannerView (banerUnitId, AdSize.SmartBanner, AdPosition.Top);
+		bannerView = new BannerView (adUnitId, AdSize.SmartBanner, AdPosition.Top);
 		bannerView.OnAdLoaded += HandleAdLoaded;
 		bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
-		bannerView.OnAdLoaded += HandleAdOpened;
+		bannerView.OnAdOpening += HandleAdOpened;
 		bannerView.OnAdClosed += HandleAdClosed;
 		bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
 		bannerView.LoadAd (createAdRequest ());
@@ -89,7 +89,7 @@ public class ShowAdmob : MonoBehaviour
 		string adUnitIdInter = EncryptManager.getInstance().decode("PQo9dgA8KwUgdwAnPQAxehw8MRY9Zxs8PQUibBMsKxEgegY3PQAxexc6MQ==");
 
 		// Initialize an InterstitialAd.
-		interstitial = new InterstitialAd (interUnitId);
+		interstitial = new InterstitialAd (adUnitIdInter);
 		interstitial.OnAdLoaded += HandleInterstitialLoaded;
 		interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
 		interstitial.OnAdOpening += HandleInterstitialOpened;
