@@ -18,6 +18,7 @@ public class PopupWin : MonoBehaviour {
 		GameContex.isShield = false;
 		SoundManager.KeoCo();
 		MainScene.Instance.isStopClick = true;
+		MainScene.Instance.StartEffectWin();
 	}
 	
 	// Update is called once per frame
