@@ -89,7 +89,13 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal readonly int id = ++Host.lastId;
-		public string name;
+		string objectName;
+		/// <summary>A component's name is its GameObject's.</summary>
+		public string name
+		{
+			get => this is Component c ? c.go.objectName : objectName;
+			set { if (this is Component c) c.go.objectName = value; else objectName = value; }
+		}
 
 		public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
 		public static bool operator ==(Object a, Object b)
