@@ -17,7 +17,7 @@ namespace Prime31
 		public Vector3 velocity;
 		public bool isGrounded { get; private set; }
 
-		const float skin = 0.001f;
+		const float skin = 0.02f;
 
 		/// <summary>Moves horizontally, then vertically, each as far as the first solid collider allows.</summary>
 		public void move(Vector3 deltaMovement)

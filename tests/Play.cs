@@ -16,6 +16,7 @@ public abstract class Play
 	protected static string Clip => Player.GetComponent<tk2dSpriteAnimator>().playingClip;
 	protected static GameObject Find(string name) => Host.Live().FirstOrDefault(go => go.name == name);
 	protected static T Find<T>(string name) => Find(name).GetComponent<T>();
+	protected static T[] All<T>() where T : Component => Host.Live().Select(go => go.GetComponent<T>()).Where(c => c != null).ToArray();
 	protected static void Run(float seconds) => Host.Run((int)Math.Ceiling(seconds * 60f));
 	protected static bool Logged(string end) => Host.log.Any(l => l.EndsWith(end));
 
