@@ -29,7 +29,7 @@ public class ServiceTests : Play
 		PlayerPrefs.SetInt(D("JysbXTY+FSgbVg=="), 1);
 		PlayEveryEffect();
 		Assert.All(Effects(), a => Assert.False(a.isPlaying));
-		Assert.Single(Host.Live().Where(go => go.GetComponent<SoundManager>() != null));
+		Assert.Single(Host.Live(), go => go.GetComponent<SoundManager>() != null);
 	}
 
 	[Fact]
@@ -49,7 +49,7 @@ public class ServiceTests : Play
 		ads.ShowSmallBanner();
 		Load(Layout.Ready);
 		Load(Layout.Home);
-		Assert.Single(Host.Live().Where(go => go.GetComponent<ShowAdmob>() != null));
+		Assert.Single(Host.Live(), go => go.GetComponent<ShowAdmob>() != null);
 	}
 
 	[Fact]
