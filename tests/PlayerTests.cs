@@ -130,9 +130,13 @@ public class PlayerTests : Play
 		Place(-2f, -1.75f);
 		Run(16f);
 		Assert.True(mushroom.normalizedHorizontalSpeed < 0f);
-		Place(mushroom.transform.position.x, -1.75f);
+		Player.transform.position = new Vector3(0f, -1.75f);
+		mushroom.transform.position = new Vector3(0.2f, -0.1f);
+		Key(KeyCode.UpArrow, 0.3f);
+		Assert.True(mushroom.normalizedHorizontalSpeed > 0f);
+		Place(mushroom.transform.position.x, mushroom.transform.position.y);
 		Assert.True(GameContex.isSupperMario);
-		Assert.Equal(1000, GameContex.numScore);
+		Assert.Equal(100 + 1000, GameContex.numScore);
 		Assert.Null(Object.FindObjectOfType<Item_Nam_Controller>());
 	}
 
