@@ -67,7 +67,7 @@ public static class Program
 		Console.WriteLine($"player {player.transform.position} facing {(player.transform.localScale.x < 0 ? "left" : "right")}, clip '{player.GetComponent<tk2dSpriteAnimator>().playingClip}'"
 			+ (GameContex.isSupperMario ? ", big" : "") + (GameContex.isShooting ? ", shooting" : "") + (GameContex.isShield ? ", shield" : "") + (player.playerDie ? ", dead" : ""));
 		float camera = MainScene.Instance.cameraObj.position.x;
-		Console.WriteLine("in view: " + string.Join(", ", live.Where(go => Math.Abs(go.transform.position.x - camera) < 5.5f)
+		Console.WriteLine("in view: " + string.Join(", ", live.Where(go => Math.Abs(go.transform.position.x - camera) < 5.5f && !go.name.StartsWith("Popup"))
 			.Select(go => go.GetComponent<MonoBehaviour>()).Where(c => c != null && c.GetType().Assembly == typeof(MainScene).Assembly && !(c is PlayerController) && !(c is MainScene) && !(c is ShowAdmob) && !(c is PriraDor.SoundManager))
 			.Select(c => c.GetType().Name + (c is EnemyController e ? "(" + e.typeEnemy + (e.enemyDie ? ", down" : "") + ")" : "") + " " + c.transform.position)));
 	}
