@@ -77,7 +77,6 @@ public class PlayerTests : Play
 		Assert.True(Playing(s => s.coin));
 		Assert.NotNull(Object.FindObjectOfType<Item_Coin_Controller>());
 		Run(1f);
-		Transform brick = Find("BrickCoin").transform;
 		Key(KeyCode.UpArrow, 0.35f);
 		Assert.Equal(1, GameContex.numCoin);
 		Assert.True(Playing(s => s.not_Trigger_Brick));
