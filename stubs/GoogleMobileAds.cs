@@ -10,13 +10,8 @@ namespace GoogleMobileAds
 		public const string NoNetwork = "No ad network can be reached from here.";
 		public const string NoAdUnit = "The request has no ad unit id.";
 
-		internal static AdFailedToLoadEventArgsFor Fail(string adUnitId) =>
-			new AdFailedToLoadEventArgsFor(string.IsNullOrEmpty(adUnitId) ? NoAdUnit : NoNetwork);
-	}
-
-	internal class AdFailedToLoadEventArgsFor : Api.AdFailedToLoadEventArgs
-	{
-		public AdFailedToLoadEventArgsFor(string message) { Message = message; }
+		internal static Api.AdFailedToLoadEventArgs Fail(string adUnitId) =>
+			new Api.AdFailedToLoadEventArgs { Message = string.IsNullOrEmpty(adUnitId) ? NoAdUnit : NoNetwork };
 	}
 }
 
@@ -24,7 +19,7 @@ namespace GoogleMobileAds.Api
 {
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; protected set; }
+		public string Message { get; set; }
 	}
 
 	public class Reward : EventArgs

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public Vector2 offset;
 
 		internal virtual Vector2 boxSize => Vector2.zero;
-		internal bool live => this && enabled && go.inScene && go.activeInHierarchy;
 
 		/// <summary>The object's position plus offset; the size scaled by the absolute world scale.</summary>
 		internal void Box(out Vector2 min, out Vector2 max)
@@ -110,11 +109,11 @@ namespace UnityEngine
 			return enter <= exit;
 		}
 
-		internal static bool Overlap(Collider2D a, Collider2D b, float margin)
+		static bool Overlap(Collider2D a, Collider2D b)
 		{
 			a.Box(out Vector2 amin, out Vector2 amax);
 			b.Box(out Vector2 bmin, out Vector2 bmax);
-			return amin.x <= bmax.x + margin && bmin.x <= amax.x + margin && amin.y <= bmax.y + margin && bmin.y <= amax.y + margin;
+			return amin.x <= bmax.x + contact && bmin.x <= amax.x + contact && amin.y <= bmax.y + contact && bmin.y <= amax.y + contact;
 		}
 
 		/// <summary>Bodies fall; then overlapping pairs, one a trigger, get OnTriggerEnter2D once and OnTriggerExit2D when they part.</summary>
@@ -129,7 +128,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && a.go != b.go && Overlap(a, b, contact))
+					if ((a.isTrigger || b.isTrigger) && a.go != b.go && Overlap(a, b))
 						now.Add(a.id < b.id ? (a, b) : (b, a));
 				}
 			foreach (var pair in now)

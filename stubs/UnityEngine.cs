@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:0.00}, {y:0.00})";
 	}
 
 	public struct Vector3
@@ -423,7 +422,6 @@ namespace UnityEngine
 		public static int frame { get; private set; }
 		public static readonly List<string> log = new List<string>();
 		public static readonly List<string> urls = new List<string>();
-		public static bool echo;
 
 		internal static int lastId;
 		internal static float time;
@@ -642,13 +640,7 @@ namespace UnityEngine
 			c.resumeAt = c.routine.Current is WaitForSeconds w ? time + w.seconds - 1e-4f : float.NegativeInfinity;
 		}
 
-		internal static void Write(string kind, object message)
-		{
-			string line = kind + ": " + message;
-			log.Add(line);
-			if (echo)
-				Console.Error.WriteLine(line);
-		}
+		internal static void Write(string kind, object message) => log.Add(kind + ": " + message);
 	}
 }
 
