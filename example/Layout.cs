@@ -31,7 +31,7 @@ public static class Layout
 		SoundManager manager = sound.AddComponent<SoundManager>();
 		foreach (FieldInfo f in typeof(SoundManager).GetFields())
 			if (f.FieldType == typeof(AudioSource))
-				f.SetValue(manager, sound.AddComponent<AudioSource>());
+				f.SetValue(manager, Obj(f.Name, sound).AddComponent<AudioSource>());
 		Host.RegisterPrefab(D("JysbXTYlFSoPVDca"), sound);
 	}
 
@@ -78,9 +78,9 @@ public static class Layout
 		GameObject setting = Obj("PopupSetting", root, active: false);
 		PopupSetting popup = setting.AddComponent<PopupSetting>();
 		popup.btn_sound = Obj("ButtonSound", setting);
-		Obj("Icon", popup.btn_sound).AddComponent<UISprite>();
+		Obj("SoundIcon", popup.btn_sound).AddComponent<UISprite>();
 		popup.btn_music = Obj("ButtonMusic", setting);
-		Obj("Icon", popup.btn_music).AddComponent<UISprite>();
+		Obj("MusicIcon", popup.btn_music).AddComponent<UISprite>();
 		panels["Setting"] = setting;
 		Obj("ShowAdmob").AddComponent<ShowAdmob>();
 	}
@@ -155,7 +155,7 @@ public static class Layout
 		player.AddComponent<tk2dSprite>();
 		Box(player, 0.4f, 0.5f, true, PlayerLayer, "Player");
 		player.AddComponent<Rigidbody2D>().isKinematic = true;
-		pc.shieldObj = Obj("Shield", player, active: false);
+		pc.shieldObj = Obj("Shield", player, -3f, -1.75f, active: false);
 		pc.shieldObj.AddComponent<ShieldRotate>();
 		pc.bullet_Obj = Host.Asset(Obj("PlayerBullet"));
 		BulletPlayer_Controller bullet = pc.bullet_Obj.AddComponent<BulletPlayer_Controller>();

@@ -116,7 +116,7 @@ namespace UnityEngine
 			return amin.x <= bmax.x + contact && bmin.x <= amax.x + contact && amin.y <= bmax.y + contact && bmin.y <= amax.y + contact;
 		}
 
-		/// <summary>Bodies fall; then overlapping pairs, one a trigger, get OnTriggerEnter2D once and OnTriggerExit2D when they part.</summary>
+		/// <summary>Bodies fall; then overlapping pairs, one a trigger, get OnTriggerEnter2D once and OnTriggerExit2D when they part, unless one was destroyed.</summary>
 		internal static void Step(float dt)
 		{
 			foreach (GameObject go in Host.Live())
@@ -135,7 +135,7 @@ namespace UnityEngine
 				if (!touching.Contains(pair))
 					Send(pair, "OnTriggerEnter2D");
 			foreach (var pair in touching)
-				if (!now.Contains(pair))
+				if (!now.Contains(pair) && pair.Item1 && pair.Item2)
 					Send(pair, "OnTriggerExit2D");
 			touching = now;
 		}

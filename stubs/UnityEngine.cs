@@ -210,6 +210,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T c = (T)Add(new T());
@@ -290,6 +292,7 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public void Rotate(float xAngle, float yAngle, float zAngle) => angle += zAngle;
+		public Vector3 localEulerAngles => new Vector3(0f, 0f, (angle % 360f + 360f) % 360f);
 		public void Translate(Vector3 translation) => position = position + translation;
 	}
 
@@ -395,8 +398,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { isPlaying = true; Host.Write("Sound", "play " + gameObject.name); }
+		public void Stop() { isPlaying = false; Host.Write("Sound", "stop " + gameObject.name); }
 	}
 
 	public class AndroidJavaObject : IDisposable
@@ -640,7 +643,7 @@ namespace UnityEngine
 			c.resumeAt = c.routine.Current is WaitForSeconds w ? time + w.seconds - 1e-4f : float.NegativeInfinity;
 		}
 
-		internal static void Write(string kind, object message) => log.Add(kind + ": " + message);
+		internal static void Write(string kind, object message) => log.Add(kind + ": " + (message is Exception e ? e.GetType().Name + ": " + e.Message : message));
 	}
 }
 

@@ -82,6 +82,7 @@ public class EnemyTests : Play
 		Run(2.5f);
 		Assert.False(GameContex.isSupperMario);
 		Assert.True(Player.shieldObj.activeSelf);
+		Assert.Equal(Player.transform.position, Player.shieldObj.transform.position);
 		Assert.False(Player.playerDie);
 		Run(1f);
 		Assert.False(Player.shieldObj.activeSelf);

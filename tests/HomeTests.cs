@@ -85,3 +85,19 @@ public class HomeTests : Play
 		Assert.False(setting.activeSelf);
 	}
 }
+
+public class ExampleTests : Play
+{
+	[Fact]
+	public void TheExamplePrintsWhatTheGameLogsAndSoundsAndTheIcons()
+	{
+		var output = new System.IO.StringWriter();
+		System.Console.SetIn(new System.IO.StringReader("tap HomeButton.ButtonRate\nshow Setting\nrun 1\ntap PopupSetting.MusicButton\nlook\n"));
+		System.Console.SetOut(output);
+		Program.Main();
+		string[] lines = output.ToString().Split('\n');
+		Assert.Contains("Log: OpenURL: " + Host.urls.Single(), lines);
+		Assert.Contains("Sound: stop soundBG", lines);
+		Assert.Contains(lines, l => l.StartsWith("sprites: ") && l.Contains("MusicIcon '" + D("FjBDXicbHSdDXDQO") + "'"));
+	}
+}

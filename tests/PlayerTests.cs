@@ -208,5 +208,6 @@ public class PlayerTests : Play
 		Main.btn_PlayerShoot.Press();
 		Run(1.5f);
 		Assert.True(walker.enemyDie);
+		Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception"));
 	}
 }
