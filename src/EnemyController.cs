@@ -264,6 +264,8 @@ public class EnemyController : MonoBehaviour
 		{
 			MainScene.Instance.InstanceTextScore(300, base.transform.position);
 			_animator.Play(EncryptManager.getInstance().decode("MSoLXitcKwAHVg=="));
+			StopCoroutine(EncryptManager.getInstance().decode("MSoLXitcKwkBRTc9BA=="));
+			StopCoroutine(EncryptManager.getInstance().decode("MSoLXitcKwkBRTcsGzMA"));
 		}
 		// int.MinValue sets only the top bit, so the controller no longer collides with the usual
 		// layers.
@@ -447,6 +449,11 @@ public class EnemyController : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(2.2f);
+			// A stomped, shot or culled enemy fires no more.
+			if (enemyDie)
+			{
+				break;
+			}
 			// Fires only while inside the vertical shooting band and after the enemy has started
 			// running; otherwise it waits for the next 2.2 s tick.
 			if (!(base.transform.localPosition.y >= posEnemyShootMin) || !(base.transform.localPosition.y <= posEnemyShootMax) || !startRun)

@@ -76,7 +76,7 @@ public class HomeScene : MonoBehaviour
 	}
 	void Update ()
 	{
-	    if (Input.GetKey(KeyCode.Escape))
+	    if (Input.GetKeyDown(KeyCode.Escape))
 	    {
 			PriraDor.SoundManager.Pause();
 			PriraDor.SoundManager.PlayClickButton();

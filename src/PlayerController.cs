@@ -361,7 +361,9 @@ public class PlayerController : MonoBehaviour
                 _velocity.y *= 3f;
                 _controller.ignoreOneWayPlatformsThisFrame = true;
             }
-            _controller.move( _velocity * Time.deltaTime );
+            // In a pipe the controller is gone and the coroutines move the player.
+            if(!isTriggerMatCong)
+                _controller.move( _velocity * Time.deltaTime );
 
             // The camera only ever follows forward. Walking left never scrolls it back.
             if(normalizedHorizontalSpeed >=0f)

@@ -50,6 +50,11 @@ public class EnemyTests : Play
 		shot.transform.position = new Vector3(9f, -1.5f);
 		Host.Run(2);
 		Assert.False(shot);
+		Place(29.5f, -1.75f);
+		Run(4f);
+		Assert.True(flyer.enemyDie);
+		Run(8f);
+		Assert.Empty(All<BulletEnemy_Controller>());
 	}
 
 	[Fact]

@@ -159,6 +159,7 @@ public class MainTests : Play
 		Run(1.5f);
 		Assert.True(Main.popupWin.activeSelf);
 		Assert.Equal(6, GameContex.numLifes);
+		Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception"));
 	}
 
 	[Fact]
