@@ -78,13 +78,13 @@ public static class Program
 		Console.WriteLine($"scene {Layout.SceneLabel}, frame {Host.frame}; lives {GameContex.numLifes}, level {GameContex.curLevel}, score {GameContex.numScore}, coins {GameContex.numCoin}");
 		var live = Host.Live().ToList();
 		Console.WriteLine("labels: " + string.Join(", ", live.Select(go => go.GetComponent<UILabel>()).Where(l => l != null).Select(l => l.gameObject.name + " '" + l.text + "'")));
-		Console.WriteLine("sprites: " + string.Join(", ", live.Select(go => go.GetComponent<UISprite>()).Where(s => s != null).Select(s => s.gameObject.name + " '" + s.spriteName + "'")));
+		Console.WriteLine("sprites: " + string.Join(", ", live.Select(go => go.GetComponent<UISprite>()).Where(s => s != null).Select(s => s.gameObject.name + " '" + Hidden(s.spriteName) + "'")));
 		Console.WriteLine("showing: " + string.Join(", ", live.Where(go => go.name.StartsWith("Popup") || go.name.StartsWith("PanelFake") || go.name == "Down").Select(Parts)
 			.Concat(live.Where(go => go.name.StartsWith("WinEffect")).GroupBy(go => go.name).Select(g => g.Key + " x" + g.Count()))));
 		PlayerController player = UnityEngine.Object.FindObjectOfType<PlayerController>();
 		if (player == null)
 			return;
-		Console.WriteLine($"player {player.transform.position} facing {(player.transform.localScale.x < 0 ? "left" : "right")}, clip '{player.GetComponent<tk2dSpriteAnimator>().playingClip}'"
+		Console.WriteLine($"player {player.transform.position} facing {(player.transform.localScale.x < 0 ? "left" : "right")}, clip '{Hidden(player.GetComponent<tk2dSpriteAnimator>().playingClip)}'"
 			+ (GameContex.isSupperMario ? ", big" : "") + (GameContex.isShooting ? ", shooting" : "") + (GameContex.isShield ? ", shield" : "") + (player.playerDie ? ", dead" : ""));
 		float camera = MainScene.Instance.cameraObj.position.x;
 		Console.WriteLine("in view: " + string.Join(", ", live.Where(go => Math.Abs(go.transform.position.x - camera) < 5.5f && !go.name.StartsWith("Popup"))
@@ -92,6 +92,9 @@ public static class Program
 			.Where(c => c != null && !(c is PlayerController) && !(c is MainScene) && !(c is ShowAdmob) && !(c is PriraDor.SoundManager))
 			.Select(c => c.GetType().Name + Detail(c) + " " + c.transform.position)));
 	}
+
+	/// <summary>A name the game hides, as the literal that stands for it in the code.</summary>
+	static string Hidden(string name) => name == null ? "" : EncryptManager.getInstance().encode(name);
 
 	/// <summary>A shown object with those of its parts that show.</summary>
 	static string Parts(GameObject go)

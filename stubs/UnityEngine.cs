@@ -375,8 +375,9 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
+			// The address is one of the game's hidden strings: kept for the tests, not logged.
 			Host.urls.Add(url);
-			Debug.Log("OpenURL: " + url);
+			Debug.Log("OpenURL");
 		}
 
 		/// <summary>At the end of the frame.</summary>

@@ -96,8 +96,8 @@ public class ExampleTests : Play
 		System.Console.SetOut(output);
 		Program.Main();
 		string[] lines = output.ToString().Split('\n');
-		Assert.Contains("Log: OpenURL: " + Host.urls.Single(), lines);
+		Assert.Contains("Log: OpenURL", lines);
 		Assert.Contains("Sound: stop soundBG", lines);
-		Assert.Contains(lines, l => l.StartsWith("sprites: ") && l.Contains("MusicIcon '" + D("FjBDXicbHSdDXDQO") + "'"));
+		Assert.Contains(lines, l => l.StartsWith("sprites: ") && l.Contains("MusicIcon 'FjBDXicbHSdDXDQO'"));
 	}
 }
