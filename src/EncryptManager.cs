@@ -24,15 +24,13 @@ public class EncryptManager
 		byte[] bytes = Convert.FromBase64String(text);
 		// XOR works on UTF-16 chars after UTF-8 decoding, so encode and decode are exact inverses
 		// only when the UTF-8 round trip keeps the XOR output intact.
-		string result = xorMessage(System.Text.Encoding.UTF8.GetString(bytes));
-		return result;
+		return xorMessage(System.Text.Encoding.UTF8.GetString(bytes));
 	}
 
 	public string encode(string text)
 	{
 		byte[] inArray = System.Text.Encoding.UTF8.GetBytes(xorMessage(text));
-		string result = Convert.ToBase64String(inArray);
-		return result;
+		return Convert.ToBase64String(inArray);
 	}
 
 	private string xorMessage(string message)
@@ -43,19 +41,17 @@ public class EncryptManager
 			{
 				return null;
 			}
-			char[] array = KEY.ToCharArray();
-			char[] array2 = message.ToCharArray();
-			int num = array2.Length;
-			int num2 = array.Length;
-			char[] array3 = new char[num];
-			for (int i = 0; i < num; i++)
+			char[] key = KEY.ToCharArray();
+			char[] chars = message.ToCharArray();
+			int length = chars.Length;
+			int keyLength = key.Length;
+			char[] output = new char[length];
+			for (int i = 0; i < length; i++)
 			{
 				// The key repeats: character i uses key[i % 6].
-				array3[i] = (char)(array2[i] ^ array[i % num2]);
+				output[i] = (char)(chars[i] ^ key[i % keyLength]);
 			}
-			array2 = null;
-			array = null;
-			return new string(array3);
+			return new string(output);
 		}
 		catch (Exception)
 		{
