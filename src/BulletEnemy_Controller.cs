@@ -28,7 +28,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 		// A short vertical probe of 0.056 units through the centre; any map collider on the mask
 		// ends the shot.
 		RaycastHit2D raycastHit2D = Physics2D.Linecast(new Vector2(base.transform.position.x, base.transform.position.y + 0.028f), new Vector2(base.transform.position.x, base.transform.position.y - 0.028f), MainScene.Instance.mask_DefaultMap);
-		if ((bool)raycastHit2D && raycastHit2D.collider != null)
+		if (raycastHit2D && raycastHit2D.collider != null)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}

@@ -83,15 +83,15 @@ public class BulletPlayer_Controller : MonoBehaviour
 		else if (col.CompareTag(EncryptManager.getInstance().decode("NjYHUDk=")))
 		{
 			// A brick name seen before means the bullet has re-entered that brick.
-			bool flag = false;
+			bool reentered = false;
 			for (int i = 0; i < listNameBrickTrigger.Count; i++)
 			{
 				if (listNameBrickTrigger[i] == col.gameObject.name)
 				{
-					flag = true;
+					reentered = true;
 				}
 			}
-			if (flag)
+			if (reentered)
 			{
 				numTrigger++;
 				// The first repeat is tolerated; the second repeat destroys the bullet. Bricks are
@@ -114,22 +114,22 @@ public class BulletPlayer_Controller : MonoBehaviour
 		ItemStartRun();
 		// Vertical probe from 0.1 above to 0.18 below the centre, catching enemies beneath or just
 		// under the bullet.
-		RaycastHit2D[] array = Physics2D.LinecastAll(new Vector2(base.transform.position.x, base.transform.position.y + 0.1f), new Vector2(base.transform.position.x, base.transform.position.y - 0.18f), bulletMask);
-		foreach (RaycastHit2D raycastHit2D in array)
+		RaycastHit2D[] hits = Physics2D.LinecastAll(new Vector2(base.transform.position.x, base.transform.position.y + 0.1f), new Vector2(base.transform.position.x, base.transform.position.y - 0.18f), bulletMask);
+		foreach (RaycastHit2D raycastHit2D in hits)
 		{
 			// Each branch assumes the hit object carries the component it calls; a matching tag
 			// without it would throw.
-			if ((bool)raycastHit2D && raycastHit2D.collider != null && raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("MSoLXis="))
+			if (raycastHit2D && raycastHit2D.collider != null && raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("MSoLXis="))
 			{
 				raycastHit2D.transform.GetComponent<EnemyController>().EnemyDie_TriggerHead();
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
-			else if ((bool)raycastHit2D && raycastHit2D.collider != null && raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("MSoLXita"))
+			else if (raycastHit2D && raycastHit2D.collider != null && raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("MSoLXita"))
 			{
 				raycastHit2D.transform.GetComponent<EnemyController>().EnemyDie_TriggerHead();
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
-			else if ((bool)raycastHit2D && raycastHit2D.collider != null && raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("PCsPcjw8HC0a"))
+			else if (raycastHit2D && raycastHit2D.collider != null && raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("PCsPcjw8HC0a"))
 			{
 				raycastHit2D.transform.GetComponent<EnemyHoaController>().EnemyHoa_Die();
 				UnityEngine.Object.Destroy(base.gameObject);
@@ -139,7 +139,7 @@ public class BulletPlayer_Controller : MonoBehaviour
 		// bullet.
 		RaycastHit2D raycastHit2D2 = Physics2D.Linecast(new Vector2(base.transform.position.x - 0.151f, base.transform.position.y - 0.1f), new Vector2(base.transform.position.x + 0.151f, base.transform.position.y - 0.1f), bulletDoiHuong);
 		Debug.DrawLine(new Vector2(base.transform.position.x - 0.151f, base.transform.position.y - 0.1f), new Vector2(base.transform.position.x + 0.151f, base.transform.position.y - 0.1f), Color.yellow);
-		if ((bool)raycastHit2D2 && raycastHit2D2.collider != null)
+		if (raycastHit2D2 && raycastHit2D2.collider != null)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
@@ -169,9 +169,9 @@ public class BulletPlayer_Controller : MonoBehaviour
 			// is about 3.79 upward.
 			_velocity.y = Mathf.Sqrt(0.398f * -gravity);
 		}
-		float num = (_controller.isGrounded ? groundDamping : inAirDamping);
+		float smoothedMovementFactor = (_controller.isGrounded ? groundDamping : inAirDamping);
 		// Eases towards the target speed, faster on the ground (20) than in the air (5).
-		_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * num);
+		_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * smoothedMovementFactor);
 		_velocity.y += gravity * Time.deltaTime;
 		_controller.move(_velocity * Time.deltaTime);
 		// Takes the controller's resolved velocity so that collisions cancel the blocked

@@ -207,12 +207,12 @@ public class EnemyController : MonoBehaviour
 			{
 				// Random.Range with ints excludes the upper bound, so the jump height factor runs
 				// from 2 to posEnemy3FlyMax - 1.
-				int num = UnityEngine.Random.Range(2, posEnemy3FlyMax);
+				int jumpHeight = UnityEngine.Random.Range(2, posEnemy3FlyMax);
 				// Launch speed sqrt(h * -gravity); for example h = 4 with gravity -25 gives 10.
-				_velocity.y = Mathf.Sqrt((float)num * 1f * -gravity);
+				_velocity.y = Mathf.Sqrt(jumpHeight * 1f * -gravity);
 			}
-			float num2 = (_controller.isGrounded ? groundDamping : inAirDamping);
-			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * num2);
+			float smoothedMovementFactor = (_controller.isGrounded ? groundDamping : inAirDamping);
+			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * smoothedMovementFactor);
 			_velocity.y += gravity * Time.deltaTime;
 			_controller.move(_velocity * Time.deltaTime);
 			_velocity = _controller.velocity;
@@ -225,8 +225,8 @@ public class EnemyController : MonoBehaviour
 				// building up.
 				_velocity.y = 0f;
 			}
-			float num3 = (_controller.isGrounded ? groundDamping : inAirDamping);
-			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * num3);
+			float smoothedMovementFactor = (_controller.isGrounded ? groundDamping : inAirDamping);
+			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * smoothedMovementFactor);
 			_velocity.y += gravity * Time.deltaTime;
 			_controller.move(_velocity * Time.deltaTime);
 			_velocity = _controller.velocity;
@@ -471,17 +471,17 @@ public class EnemyController : MonoBehaviour
 		// This delay lines the shot up with the shoot animation.
 		yield return new WaitForSeconds(0.26f);
 		SoundManager.EnemyShoot();
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(MainScene.Instance.bulletEnemy4, Vector3.zero, Quaternion.identity);
-		Transform transform = gameObject.transform;
+		GameObject newBullet = (GameObject)UnityEngine.Object.Instantiate(MainScene.Instance.bulletEnemy4, Vector3.zero, Quaternion.identity);
+		Transform newBullet_Transform = newBullet.transform;
 		if (enemy4Up)
 		{
-			transform.localPosition = new Vector3(base.transform.localPosition.x - 0.6f, base.transform.localPosition.y - 0.18f, 0f);
+			newBullet_Transform.localPosition = new Vector3(base.transform.localPosition.x - 0.6f, base.transform.localPosition.y - 0.18f, 0f);
 		}
 		else
 		{
-			transform.localPosition = new Vector3(base.transform.localPosition.x - 0.6f, base.transform.localPosition.y - 0.18f, 0f);
+			newBullet_Transform.localPosition = new Vector3(base.transform.localPosition.x - 0.6f, base.transform.localPosition.y - 0.18f, 0f);
 		}
-		transform.parent = MainScene.Instance.Ins_Obj_Parent.transform;
+		newBullet_Transform.parent = MainScene.Instance.Ins_Obj_Parent.transform;
 	}
 
 	private System.Collections.IEnumerator Enemy4_AnimationFly()

@@ -19,9 +19,9 @@ public class EnemyHoaController : MonoBehaviour
 		posUp = posDown + 1.011f;
 		// Range(1, 16) gives 1 to 15, so value <= 1 holds only for 1, about a 1 in 15 chance of
 		// starting the cycle here.
-		float value = (float)UnityEngine.Random.Range(1, 16) / 10f;
+		float value = UnityEngine.Random.Range(1, 16) / 10f;
 		// A delay of 0.1 to 3.5 seconds.
-		float time = (float)UnityEngine.Random.Range(1, 36) / 10f;
+		float time = UnityEngine.Random.Range(1, 36) / 10f;
 		if (value <= 1f)
 		{
 			StartCoroutine(Start_MoveUp_Fist(time));
