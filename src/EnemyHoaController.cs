@@ -17,14 +17,14 @@ public class EnemyHoaController : MonoBehaviour
 	{
 		posDown = base.transform.localPosition.y;
 		posUp = posDown + 1.011f;
-		// Range(1, 16) gives 1 to 15, so value <= 1 holds only for 1, about a 1 in 15 chance of
+		// Range(1, 16) gives 1 to 15, so value <= 1 holds for 1 to 10, a 10 in 15 chance of
 		// starting the cycle here.
 		float value = UnityEngine.Random.Range(1, 16) / 10f;
 		// A delay of 0.1 to 3.5 seconds.
 		float time = UnityEngine.Random.Range(1, 36) / 10f;
 		if (value <= 1f)
 		{
-			StartCoroutine(Start_MoveUp_Fist(time));
+			StartCoroutine(Start_MoveUp_First(time));
 		}
 	}
 
@@ -32,7 +32,7 @@ public class EnemyHoaController : MonoBehaviour
 	{
 	}
 
-	private System.Collections.IEnumerator Start_MoveUp_Fist(float time)
+	private System.Collections.IEnumerator Start_MoveUp_First(float time)
 	{
 		yield return new WaitForSeconds(time);
 		StartCoroutine(EncryptManager.getInstance().decode("MSoLXis3OSsYVgcY"));

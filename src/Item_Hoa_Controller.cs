@@ -13,14 +13,14 @@ public class Item_Hoa_Controller : MonoBehaviour
 	void Start ()
 	{
 		posY_Idle = transform.localPosition.y + 0.35f;
-		StartCoroutine(Nam_MoveUp());
+		StartCoroutine(Hoa_MoveUp());
 
 	}
 	void Update ()
 	{
 
 	}
-	IEnumerator Nam_MoveUp()
+	IEnumerator Hoa_MoveUp()
 	{
 		float posAdd = 0.01f;
 		while (true)

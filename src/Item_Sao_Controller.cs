@@ -30,7 +30,7 @@ public class Item_Sao_Controller : MonoBehaviour
 		_controller.onTriggerEnterEvent += onTriggerEnterEvent;
 		_controller.onTriggerExitEvent += onTriggerExitEvent;
 		normalizedHorizontalSpeed = 0.22f;
-		StartCoroutine(Nam_MoveUp());
+		StartCoroutine(Sao_MoveUp());
 		StartCoroutine(DestroyWhenOut());
 	}
 	void start()
@@ -102,7 +102,7 @@ public class Item_Sao_Controller : MonoBehaviour
 		_velocity = _controller.velocity;
 	}
 
-	IEnumerator Nam_MoveUp()
+	IEnumerator Sao_MoveUp()
 	{
 		float posAdd = 0.001f;
 		while (true)

@@ -252,10 +252,10 @@ public class MainScene : MonoBehaviour
 	public void StartEffectWin()
 	{	
 		StartCoroutine(AddEffectWin());
-		GameObject coin_ins = (GameObject) Instantiate(effectWinObj,Vector3.zero,Quaternion.identity);
-		Transform coin_ins_trans = coin_ins.transform;
-		coin_ins_trans.parent = transform;
-		coin_ins_trans.localPosition = Vector3.zero;
+		GameObject effectWin_ins = (GameObject) Instantiate(effectWinObj,Vector3.zero,Quaternion.identity);
+		Transform effectWin_ins_trans = effectWin_ins.transform;
+		effectWin_ins_trans.parent = transform;
+		effectWin_ins_trans.localPosition = Vector3.zero;
 	}
 	IEnumerator AddEffectWin()
 	{
@@ -264,10 +264,10 @@ public class MainScene : MonoBehaviour
 		{
 		yield return new WaitForSeconds(0.5f);
 		numeffect ++;
-		GameObject coin_ins = (GameObject) Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
-		Transform coin_ins_trans = coin_ins.transform;
-		coin_ins_trans.parent = transform;
-		coin_ins_trans.localPosition = new Vector3(Random.Range(-30,30)/10.0f,Random.Range(12,28)/10.0f,0);
+		GameObject effectWin_ins = (GameObject) Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
+		Transform effectWin_ins_trans = effectWin_ins.transform;
+		effectWin_ins_trans.parent = transform;
+		effectWin_ins_trans.localPosition = new Vector3(Random.Range(-30,30)/10.0f,Random.Range(12,28)/10.0f,0);
 			if (numeffect >= 10)
 			{
 				break;
