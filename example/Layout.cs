@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Does the engine's scene files' part: lays out, in code, the fewest blank objects that each scene's
-/// jobs need, and registers them under the names that the game loads.
+/// scripts need, and registers them under the names that the game loads.
 /// </summary>
 public static class Layout
 {
